@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class rotateTire : MonoBehaviour {
+	void FixedUpdate () {
+		transform.Rotate(Vector3.right*50);
+	}
+}
