@@ -11,14 +11,14 @@ WriteLine (Level.Status ());
 string line;
 while ((line = ReadLine ()) != null) {
 	string[] words = line.Split (' ', System.StringSplitOptions.RemoveEmptyEntries);
-	float[] n = new float[words.Length];
 	if (words.Length == 0)
 		continue;
+	float[] n = new float[words.Length - 1];
 	int frames = 1;
 	switch (words.Skip (1).Select ((w, i) => float.TryParse (w, out n[i])).All (ok => ok) ? words[0] + words.Length : "") {
 	case "left1": Input.keyDown = KeyCode.LeftArrow; break;
 	case "right1": Input.keyDown = KeyCode.RightArrow; break;
-	case "touch2": case "touch3": Input.touches = n.Take (words.Length - 1).Select (x => new Touch { phase = TouchPhase.Began, position = new Vector2 (x, 300) }).ToArray (); break;
+	case "touch2": case "touch3": Input.touches = n.Select (x => new Touch { phase = TouchPhase.Began, position = new Vector2 (x, 300) }).ToArray (); break;
 	case "click3": Input.mouseButtonDown = true; Input.mousePosition = new Vector3 (n[0], n[1], 0); break;
 	case "close1": Chartboost.closeImpression (); break;
 	case "run2": frames = (int)n[0]; break;
