@@ -5,7 +5,7 @@ using EasyRoads3D;
  *
  */
 public class playerCtrl : MonoBehaviour {
-	// wheelc-0llider for control of steering and drive torque on front
+	// wheelcollider for control of steering and drive torque on front
 	// wheelcollider for drive torque
 	private WheelCollider Front;
 	private WheelCollider Rear;
@@ -132,8 +132,7 @@ public class playerCtrl : MonoBehaviour {
 	{
 		if (started && !crashed) {
 			Speedz = rigidbody.velocity.z;
-			int dontcare = (int)rigidbody.velocity.z;
-			KPH.text = dontcare + "";
+			KPH.text = (int)rigidbody.velocity.z + "";
 			if (Speedz < 110) {
 				Rear.motorTorque += 4 * Time.deltaTime;
 			}
@@ -230,9 +229,9 @@ public class playerCtrl : MonoBehaviour {
 				AudioSource.PlayClipAtPoint (hitSoft, transform.position);
 				Vector3 myVel = new Vector3 (rigidbody.velocity.x, rigidbody.velocity.y, Speedz);
 				
-				int myInt = (int)Speedz;
-				if (myInt > topSpeed) {
-					topSpeed = myInt;
+				int mySpeed = (int)Speedz;
+				if (mySpeed > topSpeed) {
+					topSpeed = mySpeed;
 					// save it
 					PlayerPrefs.SetInt ("Speed", topSpeed);
 				}
