@@ -25,9 +25,7 @@ public class spinCoin : MonoBehaviour {
 		
 		if (player.transform.position.z > transform.position.z + far) {
 			
-			float rando = Random.Range(Lane1,Lane4);
-			
-			transform.position = new Vector3(rando,transform.position.y,player.transform.position.z + dist);
+			transform.position = new Vector3(Random.Range(Lane1,Lane4),transform.position.y,player.transform.position.z + dist);
 		
 		}
 	}
