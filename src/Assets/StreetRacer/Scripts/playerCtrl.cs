@@ -132,7 +132,7 @@ public class playerCtrl : MonoBehaviour {
 	{
 		if (started && !crashed) {
 			Speedz = rigidbody.velocity.z;
-			KPH.text = (int)rigidbody.velocity.z + "";
+			KPH.text = (int)Speedz + "";
 			if (Speedz < 110) {
 				Rear.motorTorque += 4 * Time.deltaTime;
 			}
